@@ -42,7 +42,7 @@ public static class Host
         }
         else
         {
-            if (!Enum.TryParse(words[1], out KeyCode key) || !Enum.IsDefined(key)) return false;
+            if (!Enum.TryParse(words[1], out KeyCode key) || key.ToString() != words[1]) return false;
             if (words[0] == "key")
             {
                 Input.PressKey(key);

@@ -248,7 +248,7 @@ public class JobTests
         Play.Start("click New Game", "click Skilled");
         var redBefore = Play.RedSquares();
         Play.Do("click ComputerMove");
-        Assert.Single(Scenes.Pieces.Where(piece => piece.StartsWith("Gold") && Play.SquareOf(piece)[1] != '1'));
+        Assert.Single(Scenes.Pieces, piece => piece.StartsWith("Gold") && Play.SquareOf(piece)[1] != '1');
         Play.AssertOneLegalRedMove(redBefore);
         Assert.True(Play.Turn.goldTurn);
     }
