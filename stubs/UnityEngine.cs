@@ -309,9 +309,7 @@ namespace UnityEngine
             routines.Clear();
             LeanTween.tweens.Clear();
             SceneManager.pending = null;
-            Input.EndFrame();
-            Input.BeginFrame();
-            Input.EndFrame();
+            Input.Clear();
             AudioSource.played.Clear();
             Application.ForgetQuitting();
             Cursor.visible = true;
@@ -422,6 +420,14 @@ namespace UnityEngine
         {
             down.Clear();
             up.Clear();
+        }
+
+        internal static void Clear()
+        {
+            EndFrame();
+            held.Clear();
+            nextDown.Clear();
+            nextUp.Clear();
         }
     }
 
