@@ -1515,30 +1515,38 @@ IEnumerator WaitOneFrameForAItoMove(string clickPiece, string clickSquare)
             ShuffleList(thingsToGo);
 
             string posString = null;
-
-            if (thingsToGo[0].gameObject.name == "Red Guard L") {
-                posString = redGuardLpos;
-            } else if (thingsToGo[0].gameObject.name == "Red Priest L") {
-                posString = redPriestLpos;
-            }
-            else if (thingsToGo[0].gameObject.name == "Red King") {
-                posString = redKingpos;
-            }
-            else if (thingsToGo[0].gameObject.name == "Red Priest R") {
-                posString = redPriestRpos;
-            }
-            else { //guard R
-                posString = redGuardRpos;
-            } //if/else
-
-            AIeasy pieceReference = thingsToGo[0].GetComponent<AIeasy>();
-            pieceReference.LookForMoves(GameObject.Find(posString));
-
+            AIeasy pieceReference = null;
             List <GameObject> shuffledMoves = new List<GameObject>();
-            // A copy is taken before the piece's own list is cleared, so the shuffle and the pick
-            // work on moves that still exist.
-            shuffledMoves = new List<GameObject>(pieceReference.availableMoves);
-            pieceReference.availableMoves.Clear();
+
+            // A piece with no free square is passed over for the next one in the shuffled list.
+            while (shuffledMoves.Count == 0) {
+                if (pieceReference != null) {
+                    thingsToGo.RemoveAt(0);
+                }
+
+                if (thingsToGo[0].gameObject.name == "Red Guard L") {
+                    posString = redGuardLpos;
+                } else if (thingsToGo[0].gameObject.name == "Red Priest L") {
+                    posString = redPriestLpos;
+                }
+                else if (thingsToGo[0].gameObject.name == "Red King") {
+                    posString = redKingpos;
+                }
+                else if (thingsToGo[0].gameObject.name == "Red Priest R") {
+                    posString = redPriestRpos;
+                }
+                else { //guard R
+                    posString = redGuardRpos;
+                } //if/else
+
+                pieceReference = thingsToGo[0].GetComponent<AIeasy>();
+                pieceReference.LookForMoves(GameObject.Find(posString));
+
+                // A copy is taken before the piece's own list is cleared, so the shuffle and the pick
+                // work on moves that still exist.
+                shuffledMoves = new List<GameObject>(pieceReference.availableMoves);
+                pieceReference.availableMoves.Clear();
+            }
             ShuffleList(shuffledMoves);
 
             SomethingHasBeenClicked(thingsToGo[0].name);
@@ -1673,30 +1681,37 @@ IEnumerator WaitOneFrameForAItoMove(string clickPiece, string clickSquare)
             }
 
             string posString = null;
+            AIeasy pieceReference = null;
 
-            if (thingsToGo[0].gameObject.name == "Red Guard L") {
-                posString = redGuardLpos;
-            } else if (thingsToGo[0].gameObject.name == "Red Priest L") {
-                posString = redPriestLpos;
-            }
-            else if (thingsToGo[0].gameObject.name == "Red King") {
-                posString = redKingpos;
-            }
-            else if (thingsToGo[0].gameObject.name == "Red Priest R") {
-                posString = redPriestRpos;
-            }
-            else { //guard R
-                posString = redGuardRpos;
-            } //if/else
+            // A piece with no free square is passed over for the next one listed.
+            while (pieceReference == null || pieceReference.availableMoves.Count == 0) {
+                if (pieceReference != null) {
+                    thingsToGo.RemoveAt(0);
+                }
 
-            AIeasy pieceReference;
-            pieceReference = thingsToGo[0].GetComponent<AIeasy>();
-            pieceReference.LookForMoves(GameObject.Find(posString));
+                if (thingsToGo[0].gameObject.name == "Red Guard L") {
+                    posString = redGuardLpos;
+                } else if (thingsToGo[0].gameObject.name == "Red Priest L") {
+                    posString = redPriestLpos;
+                }
+                else if (thingsToGo[0].gameObject.name == "Red King") {
+                    posString = redKingpos;
+                }
+                else if (thingsToGo[0].gameObject.name == "Red Priest R") {
+                    posString = redPriestRpos;
+                }
+                else { //guard R
+                    posString = redGuardRpos;
+                } //if/else
+
+                pieceReference = thingsToGo[0].GetComponent<AIeasy>();
+                pieceReference.LookForMoves(GameObject.Find(posString));
+            }
 
             SomethingHasBeenClicked(thingsToGo[0].name);
             // Range(0, 2) returns 0 or 1, so the first or second move found by LookForMoves is
-            // chosen.
-            SomethingHasBeenClicked(pieceReference.availableMoves[UnityEngine.Random.Range(0, 2)].name); //pick first or second available spot
+            // chosen; a piece with one move takes that one.
+            SomethingHasBeenClicked(pieceReference.availableMoves[UnityEngine.Random.Range(0, Mathf.Min(2, pieceReference.availableMoves.Count))].name); //pick first or second available spot
 
             pieceReference.availableMoves.Clear();
 

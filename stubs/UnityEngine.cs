@@ -599,6 +599,11 @@ namespace UnityEngine
         public static int Range(int min, int max) => generator.Next(min, max);
     }
 
+    public static class Mathf
+    {
+        public static int Min(int a, int b) => Math.Min(a, b);
+    }
+
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);

@@ -225,6 +225,21 @@ public class JobTests
         Play.Start("click New Game", "click Apprentice", "click Gold Guard L", "click A2");
         Assert.True(Play.At("Red Guard L", "D4") || Play.At("Red Guard R", "B4"));
 
+        // A red piece with nowhere to go is passed over and one with a single square takes it: the
+        // medium AI's first listed defender, and the easy AI's random pick (one in four here), so
+        // tried again and again.
+        Play.Start("click New Game", "click Apprentice", "click Gold Guard L", "click A2");
+        for (int trial = 0; trial < 24; trial++)
+        {
+            if (trial == 8) Play.Start("click New Game", "click Novice");
+            string redPriestR = trial == 0 || trial >= 8 ? "A4" : "dead";
+            string[] squares = { "A1", "C1", "D1", "E2", "dead", "A5", "B5", "B4", redPriestR, "dead" };
+            for (int i = 0; i < 10; i++) Play.Place(Scenes.Pieces[i], squares[i]);
+            before = Play.RedSquares();
+            Play.Do("click Gold Priest R", "click E3");
+            Play.AssertOneLegalRedMove(before);
+        }
+
         // The engine shows its thinking sprite, and sees the king that stepped into reach.
         Play.Start("click New Game", "click Skilled", "click Gold King");
         Input.mousePosition = new Vector3(2, 4, 0);
