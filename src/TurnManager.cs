@@ -915,11 +915,11 @@ public class TurnManager : MonoBehaviour {
 			//return the current piece to its previous position:
             //make the corresponding previous object go, make it animate back to the left, and update the appropriate string to the old position        
 
-            //first, find the corresponding piece (use the two "undo"s from before)
-            GameObject pieceToMove = GameObject.Find(undoPreviousFriendlyPos);
+            //first, find the square it came from (use the two "undo"s from before)
+            GameObject previousSquare = GameObject.Find(undoPreviousFriendlyPos);
 
             //second, animate the corresponding object back to its original position
-            GameObject.Find(undoPreviousFriendlyName).GetComponent<PieceSelection>().MoveToNewSquare(pieceToMove.transform.position, false, !goldTurn);
+            GameObject.Find(undoPreviousFriendlyName).GetComponent<PieceSelection>().MoveToNewSquare(previousSquare.transform.position, false, !goldTurn);
 
             //third, there's the good old-fashioned update to the proper pos string
             if (undoPreviousFriendlyName == "Gold Guard L") {
@@ -965,13 +965,13 @@ public class TurnManager : MonoBehaviour {
     void ChangeSides (float delay) {
         goldTurn = !goldTurn;
 
-        int x = 0;
+        int direction = 0;
 
         if (!goldTurn) {
-            x = 180;
+            direction = 180;
         }
 
-        pivotDriver.TweenToTurnStart(x, delay, false);
+        pivotDriver.TweenToTurnStart(direction, delay, false);
         FlipColliders(goldTurn);
     }
 
@@ -1105,32 +1105,32 @@ public class TurnManager : MonoBehaviour {
         if (!draw) {
 			// The piece has to be looked up before ClearPreviousSelection, because that call sets
 			// selectedPiece to null.
-			GameObject losingPieceObj = GameObject.Find (selectedPiece);
+			GameObject capturingPieceObj = GameObject.Find (selectedPiece);
 
 			ClearPreviousSelection ();
 
 			// goldGuardL is the default. It is kept when deadPiece matches goldGuardLpos, since
 			// that comparison is never made explicitly.
-			GameObject loserKing = goldGuardL;
+			GameObject capturedPieceObj = goldGuardL;
 
 			if (deadPiece == goldPriestLpos) {
-				loserKing = goldPriestL;   
+				capturedPieceObj = goldPriestL;   
 			} else if (deadPiece == goldKingpos) {
-				loserKing = goldKing;
+				capturedPieceObj = goldKing;
 			} else if (deadPiece == goldPriestRpos) {
-				loserKing = goldPriestR;
+				capturedPieceObj = goldPriestR;
 			} else if (deadPiece == goldGuardRpos) {
-				loserKing = goldGuardR;
+				capturedPieceObj = goldGuardR;
 			} else if (deadPiece == redGuardLpos) {
-				loserKing = redGuardL;
+				capturedPieceObj = redGuardL;
 			} else if (deadPiece == redPriestLpos) {
-				loserKing = redPriestL;
+				capturedPieceObj = redPriestL;
 			} else if (deadPiece == redKingpos) {
-				loserKing = redKing;
+				capturedPieceObj = redKing;
 			} else if (deadPiece == redPriestRpos) {
-				loserKing = redPriestR;
+				capturedPieceObj = redPriestR;
 			} else if (deadPiece == redGuardRpos) {
-				loserKing = redGuardR;
+				capturedPieceObj = redGuardR;
 			} //top if/else
 
 			GameObject graveEND = goldGraveEND;
@@ -1140,9 +1140,9 @@ public class TurnManager : MonoBehaviour {
 
             GameObject deadpieceObj = GameObject.Find(deadPiece);
 
-			LeanTween.move (loserKing, graveEND.transform, 0.3f).setEase (LeanTweenType.easeOutCirc);
+			LeanTween.move (capturedPieceObj, graveEND.transform, 0.3f).setEase (LeanTweenType.easeOutCirc);
 
-			losingPieceObj.GetComponent<PieceSelection> ().MoveToNewSquare (deadpieceObj.transform.position, false, false);
+			capturingPieceObj.GetComponent<PieceSelection> ().MoveToNewSquare (deadpieceObj.transform.position, false, false);
 
 		} //if we have the standard end game instead of a draw
 
