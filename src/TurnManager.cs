@@ -781,13 +781,7 @@ public class TurnManager : MonoBehaviour {
     bool DrawCheck () {
         bool draw = false;
 
-        int goldGuardCount = 0, goldPriestCount = 0, goldKingCount = 0, redGuardCount = 0, redPriestCount = 0, redKingCount = 0;
-        goldGuardCount = 2;
-        goldPriestCount = 2;
-        goldKingCount = 1;
-        redGuardCount = 2;
-        redPriestCount = 2;
-        redKingCount = 1;
+        int goldGuardCount = 2, goldPriestCount = 2, goldKingCount = 1, redGuardCount = 2, redPriestCount = 2, redKingCount = 1;
         if (goldGuardLpos == "dead")
             goldGuardCount--;
         if (goldPriestLpos == "dead")
