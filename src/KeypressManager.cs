@@ -129,8 +129,6 @@ public class KeypressManager : MonoBehaviour {
                     musicSprite.enabled = true;
                     soundsSprite.enabled = true;
                     FixButtonArt();
-                    // Clearing selection keeps the space bar from triggering a UI button after the
-                    // scene loads.
                     EventSystem.current.SetSelectedGameObject(null);       // Prevents space bar from causing a return to the Main Menu
                     SceneManager.LoadScene("newGameMenu");
                 }
